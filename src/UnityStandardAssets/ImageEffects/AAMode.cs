@@ -1,0 +1,16 @@
+namespace UnityStandardAssets.ImageEffects
+{
+	/// <summary>
+	/// Unity stores enum fields by number, so renumbering changes saved settings.
+	/// </summary>
+	public enum AAMode : int
+	{
+		FXAA2 = 0,
+		FXAA3Console = 1,
+		FXAA1PresetA = 2,
+		FXAA1PresetB = 3,
+		NFAA = 4,
+		SSAA = 5,
+		DLAA = 6,
+	}
+}
