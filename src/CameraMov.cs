@@ -72,9 +72,9 @@ public class CameraMov : MonoBehaviour {
 	}
 	public void BuySurvivalMode()
 	{
-		// A player who already owns survival but has fewer coins than the price falls through to
-		// the next branch, so they are never charged twice.
-		if (PlayerPrefs.GetInt ("CoinsCount", 0) >= SurvivalModePrice) {
+		// A player who already owns survival falls through to the next branch, so they are never
+		// charged twice.
+		if (PlayerPrefs.GetInt ("Survival", 0) != 1 && PlayerPrefs.GetInt ("CoinsCount", 0) >= SurvivalModePrice) {
 			IsSurvival = true;
 			// Worked example: with 1200 coins and a price of 1000, 200 coins remain.
 			int temp = PlayerPrefs.GetInt ("CoinsCount", 0) - SurvivalModePrice;

@@ -77,10 +77,9 @@ public class MissionManagment : MonoBehaviour{
 
 			MissionTitle.text = "TUTORIAL";
 
-			// Case 1 never writes RewardAmount, so any value saved while another mission was
-			// showing stays in PlayerPrefs.
 			PlayerPrefs.SetInt ("EnemiesLeft", 5);
 			PlayerPrefs.SetInt ("ObjectivesLeft", 0);
+			PlayerPrefs.SetInt ("RewardAmount", 0);
 
 			RewardAmount.text = "0";
 			break;

@@ -18,5 +18,6 @@ public class helicopter : MonoBehaviour {
 		// Y is set absolutely, swinging between -Amplitude and Amplitude, not around the start
 		// height.
 		tempPos.y = Mathf.Sin (Time.realtimeSinceStartup * VerticalSpeed) * Amplitude;
+		transform.position = tempPos;
 	}
 }
