@@ -330,7 +330,7 @@ namespace UnityEngine {
 			path = file;
 			if (File.Exists (path)) {
 				foreach (string[] line in File.ReadAllLines (path).Select (l => l.Split ('\t'))) {
-					values [line [0]] = line [1] == "float" ? float.Parse (line [2], CultureInfo.InvariantCulture) : int.Parse (line [2]);
+					values [line [0]] = line [1] == "float" ? (object)float.Parse (line [2], CultureInfo.InvariantCulture) : int.Parse (line [2]);
 				}
 			}
 		}
