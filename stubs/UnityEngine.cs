@@ -303,7 +303,7 @@ namespace UnityEngine {
 
 	// Values live in memory; when the start names a file they are read from it and written back to it.
 	public static class PlayerPrefs {
-		public static string path;
+		static string path;
 		static Dictionary<string, object> values = new Dictionary<string, object> ();
 
 		public static int GetInt (string key, int defaultValue) {
@@ -318,10 +318,6 @@ namespace UnityEngine {
 			values [key] = value;
 		}
 
-		public static void SetFloat (string key, float value) {
-			values [key] = value;
-		}
-
 		public static void DeleteAll () {
 			values.Clear ();
 		}
@@ -330,14 +326,14 @@ namespace UnityEngine {
 			path = file;
 			if (File.Exists (path)) {
 				foreach (string[] line in File.ReadAllLines (path).Select (l => l.Split ('\t'))) {
-					values [line [0]] = line [1] == "float" ? (object)float.Parse (line [2], CultureInfo.InvariantCulture) : int.Parse (line [2]);
+					values [line [0]] = int.TryParse (line [1], out int number) ? number : (object)float.Parse (line [1], CultureInfo.InvariantCulture);
 				}
 			}
 		}
 
 		public static void Save () {
 			if (path != null) {
-				File.WriteAllLines (path, values.Select (v => v.Key + "\t" + (v.Value is float ? "float" : "int") + "\t" + Convert.ToString (v.Value, CultureInfo.InvariantCulture)));
+				File.WriteAllLines (path, values.Select (v => v.Key + "\t" + Convert.ToString (v.Value, CultureInfo.InvariantCulture)));
 			}
 		}
 	}
@@ -360,7 +356,7 @@ namespace UnityEngine {
 			public IEnumerator routine;
 		}
 
-		public static float step = 0.02f;
+		const float step = 0.02f;
 		public static Dictionary<int, Action> scenes = new Dictionary<int, Action> ();
 		public static List<GameObject> objects = new List<GameObject> ();
 		internal static List<Call> invokes = new List<Call> (), routines = new List<Call> ();

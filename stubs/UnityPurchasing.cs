@@ -12,8 +12,7 @@ namespace UnityEngine.Purchasing {
 	}
 
 	public enum PurchaseProcessingResult {
-		Complete,
-		Pending
+		Complete
 	}
 
 	public enum PurchaseFailureReason {
@@ -26,7 +25,6 @@ namespace UnityEngine.Purchasing {
 
 	public class ProductDefinition {
 		public string id, storeSpecificId;
-		public ProductType type;
 	}
 
 	public class Product {
@@ -75,7 +73,7 @@ namespace UnityEngine.Purchasing {
 		}
 
 		public ConfigurationBuilder AddProduct (string id, ProductType type) {
-			products.all.Add (new Product { definition = new ProductDefinition { id = id, storeSpecificId = id, type = type } });
+			products.all.Add (new Product { definition = new ProductDefinition { id = id, storeSpecificId = id } });
 			return this;
 		}
 	}
