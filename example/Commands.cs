@@ -43,7 +43,7 @@ public static class Commands {
 			Console.WriteLine (Format (field != null ? field.GetValue (instance) : property.GetValue (instance)));
 		} else {
 			string[] args = words.Skip (1).ToArray ();
-			MethodInfo method = type.GetMethods (Methods).First (m => m.Name == name && m.GetParameters ().Count (p => !p.IsOptional) <= args.Length && args.Length <= m.GetParameters ().Length);
+			MethodInfo method = type.GetMethods (Methods).FirstOrDefault (m => m.Name == name && m.GetParameters ().Count (p => !p.IsOptional) <= args.Length && args.Length <= m.GetParameters ().Length) ?? throw new ArgumentException (type.Name + " has no " + name + " for " + args.Length + " arguments");
 			object result = method.Invoke (instance, method.GetParameters ().Select (p => p.Position < args.Length ? Parse (args [p.Position], p.ParameterType) : p.DefaultValue).ToArray ());
 			if (method.ReturnType != typeof (void)) {
 				Console.WriteLine (Format (result));
@@ -53,7 +53,7 @@ public static class Commands {
 
 	// The scene's object of that name, active or not.
 	public static GameObject Find (string name) {
-		return Engine.objects.First (o => o.name == name);
+		return Engine.objects.Find (o => o.name == name) ?? throw new ArgumentException ("nothing named " + name);
 	}
 
 	// A type's static member or its active component; else the named object, or its first component
@@ -64,13 +64,13 @@ public static class Commands {
 			return type;
 		}
 		if (type != null) {
-			return Engine.objects.Where (o => o.activeInHierarchy).SelectMany (o => o.components).First (type.IsInstanceOfType);
+			return Engine.objects.Where (o => o.activeInHierarchy).SelectMany (o => o.components).FirstOrDefault (type.IsInstanceOfType) ?? throw new ArgumentException ("no active " + name);
 		}
 		GameObject obj = Find (name);
 		if (obj.GetType ().GetMember (member, Methods).Length > 0) {
 			return obj;
 		}
-		return obj.components.First (c => c.GetType ().GetMember (member, Methods).Length > 0);
+		return obj.components.FirstOrDefault (c => c.GetType ().GetMember (member, Methods).Length > 0) ?? throw new ArgumentException (name + " has no " + member);
 	}
 
 	// A component is the named object's component of that type; a struct is its numbers joined by commas.
@@ -93,6 +93,9 @@ public static class Commands {
 	}
 
 	static string Format (object value) {
+		if (value is Transform) {
+			return ((Transform)value).position + " " + ((Transform)value).rotation;
+		}
 		if (value is Component) {
 			return ((Component)value).gameObject.name;
 		}
