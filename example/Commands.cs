@@ -1,7 +1,6 @@
 // Turns typed commands into what the player and the game world do on a phone: button clicks, game
 // events and the passing of time. See the README for the commands.
 using System;
-using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
