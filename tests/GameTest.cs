@@ -42,6 +42,12 @@ public abstract class GameTest {
 		Engine.Frame ();
 	}
 
+	// Saves the mission number, as the mission browser does, and loads its scene.
+	protected static void LoadMission (int missionNo, int scene = 1) {
+		PlayerPrefs.SetInt ("MissionNo", missionNo);
+		Load (scene);
+	}
+
 	protected static void Wait (float seconds) {
 		Engine.Run (seconds);
 	}

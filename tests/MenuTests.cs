@@ -8,6 +8,12 @@ using Xunit;
 
 public class MenuTests : GameTest {
 
+	static void OpenMissionBrowser () {
+		Load (0);
+		Obj ("MissionPanel").SetActive (true);
+		Engine.Frame ();
+	}
+
 	[Fact]
 	public void SoundSwitchMutesSwapsTheIconsAndTheMissionStartsMuted () {
 		Load (0);
@@ -53,8 +59,7 @@ public class MenuTests : GameTest {
 
 	[Fact]
 	public void NextMissionReopensTheMenuAtWeaponSelection () {
-		PlayerPrefs.SetInt ("MissionNo", 3);
-		Load (1);
+		LoadMission (3);
 		Get<GameManager> ("GameManager").NextMission ();
 		Wait (0.2f);
 		Assert.Equal (0, Application.loadedLevel);
@@ -80,9 +85,7 @@ public class MenuTests : GameTest {
 	[Fact]
 	public void MissionBrowserPagesWithinTheUnlockedMissionsAndSavesTheShownOne () {
 		PlayerPrefs.SetInt ("NoOfMissionsUnlocked", 3);
-		Load (0);
-		Obj ("MissionPanel").SetActive (true);
-		Engine.Frame ();
+		OpenMissionBrowser ();
 		MissionManagment browser = Get<MissionManagment> ("MissionPanel");
 		Assert.True (Shown ("MissionTitle"));
 		Assert.False (Get<Button> ("Previous").interactable);
@@ -119,18 +122,14 @@ public class MenuTests : GameTest {
 	public void StartingAMissionLoadsItsSceneBehindTheLoadingScreen () {
 		PlayerPrefs.SetInt ("NoOfMissionsUnlocked", 9);
 		PlayerPrefs.SetInt ("MissionNo", 7);
-		Load (0);
-		Obj ("MissionPanel").SetActive (true);
-		Engine.Frame ();
+		OpenMissionBrowser ();
 		Get<MissionManagment> ("MissionPanel").StartMission ();
 		Wait (0.2f);
 		Assert.True (Shown ("SniperPanel"));
 		Assert.Equal (0, Application.loadedLevel);
 
 		PlayerPrefs.SetInt ("MissionNo", 1);
-		Load (0);
-		Obj ("MissionPanel").SetActive (true);
-		Engine.Frame ();
+		OpenMissionBrowser ();
 		Get<MissionManagment> ("MissionPanel").StartMission ();
 		Assert.True (Shown ("LoadingScreen"));
 		Engine.Frame ();
@@ -145,9 +144,7 @@ public class MenuTests : GameTest {
 		Assert.Equal (1, Application.loadedLevel);
 
 		PlayerPrefs.SetInt ("MissionNo", 8);
-		Load (0);
-		Obj ("MissionPanel").SetActive (true);
-		Engine.Frame ();
+		OpenMissionBrowser ();
 		Get<MissionManagment> ("MissionPanel").StartMission ();
 		Wait (0.2f);
 		Assert.Equal (2, Application.loadedLevel);
@@ -184,8 +181,7 @@ public class MenuTests : GameTest {
 		Load (0);
 		Get<Purchaser> ("Purchaser").ShowUnityAd ();
 		Assert.Equal (200, Coins ());
-		PlayerPrefs.SetInt ("MissionNo", 2);
-		Load (1);
+		LoadMission (2);
 		Get<Refill> ("RefillAmmoPanel").ShowUnityAd ();
 		Assert.Equal (2200, Coins ());
 	}

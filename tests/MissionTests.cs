@@ -26,8 +26,7 @@ public class MissionTests : GameTest {
 		Assert.True (Shown ("CF"));
 		Assert.Equal (Obj ("PlayerPos0").transform.position, Obj ("FPS").transform.position);
 
-		PlayerPrefs.SetInt ("MissionNo", 6);
-		Load (1);
+		LoadMission (6);
 		Engine.Frame ();
 		Assert.Equal (Obj ("PlayerPos5").transform.position, Obj ("FPS").transform.position);
 		Assert.Equal (Obj ("PlayerPos5").transform.rotation, Obj ("FPS").transform.rotation);
@@ -36,8 +35,7 @@ public class MissionTests : GameTest {
 		Assert.Equal (10, Get<PlayerWeapons> ("PlayerWeapons").currentWeapon);
 		Assert.False (Shown ("SwapButton"));
 
-		PlayerPrefs.SetInt ("MissionNo", 8);
-		Load (2);
+		LoadMission (8, 2);
 		Assert.False (Shown ("light"));
 		Assert.True (Gun ("Knife").haveWeapon);
 		Assert.Equal (14, Get<PlayerWeapons> ("PlayerWeapons").currentWeapon);
@@ -52,8 +50,7 @@ public class MissionTests : GameTest {
 
 	[Fact]
 	public void HudFollowsHealthEnemiesGrenadesAndHeadshots () {
-		PlayerPrefs.SetInt ("MissionNo", 2);
-		Load (1);
+		LoadMission (2);
 		Get<FPSPlayer> ("FPS").hitPoints = 35f;
 		GameManager.EnemiesLeft = 3;
 		GameManager.HaveGrenade = true;
@@ -70,8 +67,7 @@ public class MissionTests : GameTest {
 
 	[Fact]
 	public void MissionFiveTimerCountsDownAndFailsAtZero () {
-		PlayerPrefs.SetInt ("MissionNo", 5);
-		Load (1);
+		LoadMission (5);
 		Assert.True (Shown ("timer"));
 		Assert.Equal ("1:0", Text ("TimerText"));
 		Wait (15.5f);
@@ -119,8 +115,7 @@ public class MissionTests : GameTest {
 
 	[Fact]
 	public void GameOverFailsTheMission () {
-		PlayerPrefs.SetInt ("MissionNo", 3);
-		Load (1);
+		LoadMission (3);
 		Assert.True (Shown ("Mission2"));
 		GameManager.GameOver = true;
 		Engine.Frame ();
@@ -131,8 +126,7 @@ public class MissionTests : GameTest {
 
 	[Fact]
 	public void PauseHoldsTheGameAndTheButtonsLeaveIt () {
-		PlayerPrefs.SetInt ("MissionNo", 5);
-		Load (1);
+		LoadMission (5);
 		Game ().Pause ();
 		Assert.True (Shown ("PausePanel"));
 		Wait (3f);
@@ -174,8 +168,7 @@ public class MissionTests : GameTest {
 		PlayerPrefs.SetInt ("ShotgunAmmo2", 5);
 		PlayerPrefs.SetInt ("WeaponEquip", 3);
 		PlayerPrefs.SetInt ("GernadesCount", 4);
-		PlayerPrefs.SetInt ("MissionNo", 2);
-		Load (1);
+		LoadMission (2);
 		Assert.True (Gun ("MP5").haveWeapon);
 		Assert.Equal (40, Gun ("MP5").ammo);
 		Assert.Equal (45, Gun ("MP5").bulletsPerClip);
@@ -191,8 +184,7 @@ public class MissionTests : GameTest {
 		Gun ("MP5").ammo = 10;
 		GameManager.EnemiesLeft = 0;
 		Wait (1.5f);
-		PlayerPrefs.SetInt ("MissionNo", 1);
-		Load (1);
+		LoadMission (1);
 		Assert.Equal (10, Gun ("MP5").ammo);
 		Gun ("MP5").ammo = 2;
 		GameManager.EnemiesLeft = 0;
@@ -204,8 +196,7 @@ public class MissionTests : GameTest {
 	public void OutOfAmmoPanelOpensOnceAndSwitchingPicksAWeaponWithAmmo () {
 		PlayerPrefs.SetInt ("WeaponBought1", 1);
 		PlayerPrefs.SetInt ("WeaponBought2", 1);
-		PlayerPrefs.SetInt ("MissionNo", 2);
-		Load (1);
+		LoadMission (2);
 		Gun ("Pistol").ammo = Gun ("Pistol").bulletsLeft = 0;
 		Wait (4f);
 		Assert.False (Shown ("OutOfAmmoPanel"));
@@ -227,8 +218,7 @@ public class MissionTests : GameTest {
 
 	[Fact]
 	public void FirstAidSpendsAKitForFullHealth () {
-		PlayerPrefs.SetInt ("MissionNo", 2);
-		Load (1);
+		LoadMission (2);
 		WeaponsManagement weapons = Get<WeaponsManagement> ("WeaponsManagement");
 		Get<FPSPlayer> ("FPS").hitPoints = 40f;
 		weapons.UseFirstAid ();
@@ -244,8 +234,7 @@ public class MissionTests : GameTest {
 		PlayerPrefs.SetInt ("WeaponBought1", 1);
 		PlayerPrefs.SetInt ("WeaponBought3", 1);
 		PlayerPrefs.SetInt ("CoinsCount", 55000);
-		PlayerPrefs.SetInt ("MissionNo", 2);
-		Load (1);
+		LoadMission (2);
 		Obj ("RefillAmmoPanel").SetActive (true);
 		Engine.Frame ();
 		Assert.Equal ("55000", Text ("totalcoins"));

@@ -45,8 +45,7 @@ public class WorldTests : GameTest {
 
 	[Fact]
 	public void TruckDrivesToItsWaypointAndStopsInTheTrigger () {
-		PlayerPrefs.SetInt ("MissionNo", 2);
-		Load (1);
+		LoadMission (2);
 		Transform truck = Obj ("Truck").transform;
 		Wait (2f);
 		Assert.InRange (truck.position.z, 9f, 11f);
@@ -67,8 +66,7 @@ public class WorldTests : GameTest {
 
 	[Fact]
 	public void HelicopterDriftsAndSwingsByItsSpeeds () {
-		PlayerPrefs.SetInt ("MissionNo", 2);
-		Load (1);
+		LoadMission (2);
 		helicopter heli = Get<helicopter> ("Helicopter");
 		float x = heli.transform.position.x, low = 0, high = 0;
 		for (int frame = 1; frame <= 400; frame++) {
@@ -84,8 +82,7 @@ public class WorldTests : GameTest {
 
 	[Fact]
 	public void MiniMapPartsMeasureAndTurn () {
-		PlayerPrefs.SetInt ("MissionNo", 2);
-		Load (1);
+		LoadMission (2);
 		Assert.Equal (75f, Get<InnerMap> ("InnerMap").getMapRadius ());
 		Quaternion facing = new Quaternion (0, 0, 0.7071f, 0.7071f);
 		Get<MapArrow> ("MapArrow").rotate (facing);
