@@ -384,7 +384,7 @@ public class GameManager : MonoBehaviour {
 		} else {
 			showads ();
 		}
-	Invoke ("SavePrefs", 0f);
+	SavePrefs ();
 		Application.Quit ();
 
 	}

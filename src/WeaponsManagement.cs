@@ -121,9 +121,9 @@ public class WeaponsManagement : MonoBehaviour {
         }
 
         //Saving the current grenade ammo
-        if(Weapons[6].GetComponent<WeaponBehavior>().ammo > 0){
+        if(Weapons[6].GetComponent<WeaponBehavior>().ammo >= 0){
            GernadesCount = PlayerPrefs.GetInt("GernadesCount",0);           
-           // Zero is never written, so the saved grenade count keeps its last positive value.
+           // Zero is written too, so a thrown last grenade is not restored on the next load.
            PlayerPrefs.SetInt("GernadesCount",Weapons[6].GetComponent<WeaponBehavior>().ammo);
         }
        }

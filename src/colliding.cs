@@ -5,15 +5,11 @@ public class colliding : MonoBehaviour {
 void OnTriggerEnter(Collider other) 
 {
 
-    // Any collider entering clears the shared flag, so the flag reflects only the latest entrant.
+    // Only the truck sets the shared flag; other colliders entering leave it as it is.
     if (other.tag=="truck")
     {
         truckAi.ReachedDestination = true;
 
-    }
-    else
-    {
-        truckAi.ReachedDestination = false;
     }
 }
 

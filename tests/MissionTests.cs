@@ -190,6 +190,10 @@ public class MissionTests : GameTest {
 		GameManager.EnemiesLeft = 0;
 		Wait (1.5f);
 		Assert.Equal (10, PlayerPrefs.GetInt ("MP5Ammo3", 0));
+		Gun ("Grenade").ammo = 0;
+		Engine.Frame ();
+		LoadMission (2);
+		Assert.False (Gun ("Grenade").haveWeapon);
 	}
 
 	[Fact]

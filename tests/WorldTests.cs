@@ -62,6 +62,10 @@ public class WorldTests : GameTest {
 		Wait (1f);
 		Assert.Equal (z, truck.position.z);
 		Assert.True (Get<Rigidbody> ("Truck").isKinematic);
+		Obj ("FPS").AddComponent<Collider> ();
+		Commands.Run ("Destination.OnTriggerEnter FPS");
+		Wait (1f);
+		Assert.Equal (z, truck.position.z);
 	}
 
 	[Fact]
