@@ -340,12 +340,12 @@ public class GameManager : MonoBehaviour {
 		if (MissionNo != 1) {
 			// Each key is the weapon's key with its 1-based slot number appended; Guns[6] holds
 			// the grenade count.
-			PlayerPrefs.SetInt (Inventory.Part1WeaponKeys [0] + 1, Guns [0].GetComponent<WeaponBehavior> ().ammo);
-			PlayerPrefs.SetInt (Inventory.Part1WeaponKeys [1] + 2, Guns [1].GetComponent<WeaponBehavior> ().ammo);
-			PlayerPrefs.SetInt (Inventory.Part1WeaponKeys [2] + 3, Guns [2].GetComponent<WeaponBehavior> ().ammo);
-			PlayerPrefs.SetInt (Inventory.Part1WeaponKeys [3] + 4, Guns [3].GetComponent<WeaponBehavior> ().ammo);
-			PlayerPrefs.SetInt (Inventory.Part1WeaponKeys [4] + 5, Guns [4].GetComponent<WeaponBehavior> ().ammo);
-			PlayerPrefs.SetInt (Inventory.Part1WeaponKeys [5] + 6, Guns [5].GetComponent<WeaponBehavior> ().ammo);
+			PlayerPrefs.SetInt (Inventory.AmmoKeys [0] + 1, Guns [0].GetComponent<WeaponBehavior> ().ammo);
+			PlayerPrefs.SetInt (Inventory.AmmoKeys [1] + 2, Guns [1].GetComponent<WeaponBehavior> ().ammo);
+			PlayerPrefs.SetInt (Inventory.AmmoKeys [2] + 3, Guns [2].GetComponent<WeaponBehavior> ().ammo);
+			PlayerPrefs.SetInt (Inventory.AmmoKeys [3] + 4, Guns [3].GetComponent<WeaponBehavior> ().ammo);
+			PlayerPrefs.SetInt (Inventory.AmmoKeys [4] + 5, Guns [4].GetComponent<WeaponBehavior> ().ammo);
+			PlayerPrefs.SetInt (Inventory.AmmoKeys [5] + 6, Guns [5].GetComponent<WeaponBehavior> ().ammo);
 			PlayerPrefs.SetInt ("GernadesCount", Guns [6].GetComponent<WeaponBehavior> ().ammo);
 
 		}

@@ -6,11 +6,11 @@ public class Inventory {
 
 	public static string CoinsCountKey = "CoinsCount";
 
-	public static string[] Part1WeaponKeys = WeaponKeys ("Ammo");
-	public static string[] Part2WeaponKeys = WeaponKeys ("BulletsPerClip");
-	public static string[] Part3WeaponKeys = WeaponKeys ("Damage");
-	public static string[] Part4WeaponKeys = WeaponKeys ("Range");
-	public static string[] Part5WeaponKeys = WeaponKeys ("FireRate");
+	public static string[] AmmoKeys = WeaponKeys ("Ammo");
+	public static string[] BulletsPerClipKeys = WeaponKeys ("BulletsPerClip");
+	public static string[] DamageKeys = WeaponKeys ("Damage");
+	public static string[] RangeKeys = WeaponKeys ("Range");
+	public static string[] FireRateKeys = WeaponKeys ("FireRate");
 
 	static string[] WeaponKeys (string part) {
 		return new string[] { "Pistol" + part, "Shotgun" + part, "MP5" + part, "AK47" + part, "M4" + part, "Sniper" + part };

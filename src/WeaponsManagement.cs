@@ -28,43 +28,43 @@ public class WeaponsManagement : MonoBehaviour {
     void Start () {
 
         //Reading the saved values, falling back to the weapons' own values
-        Ammo = new int[]{PlayerPrefs.GetInt(Inventory.Part1WeaponKeys[0]+1,Weapons[0].GetComponent<WeaponBehavior>().ammo),
-                        PlayerPrefs.GetInt(Inventory.Part1WeaponKeys[1]+2,Weapons[1].GetComponent<WeaponBehavior>().ammo),
-                        PlayerPrefs.GetInt(Inventory.Part1WeaponKeys[2]+3,Weapons[2].GetComponent<WeaponBehavior>().ammo),
-                        PlayerPrefs.GetInt(Inventory.Part1WeaponKeys[3]+4,Weapons[3].GetComponent<WeaponBehavior>().ammo),
-                        PlayerPrefs.GetInt(Inventory.Part1WeaponKeys[4]+5,Weapons[4].GetComponent<WeaponBehavior>().ammo),
-                        PlayerPrefs.GetInt(Inventory.Part1WeaponKeys[5]+6,Weapons[5].GetComponent<WeaponBehavior>().ammo)};
+        Ammo = new int[]{PlayerPrefs.GetInt(Inventory.AmmoKeys[0]+1,Weapons[0].GetComponent<WeaponBehavior>().ammo),
+                        PlayerPrefs.GetInt(Inventory.AmmoKeys[1]+2,Weapons[1].GetComponent<WeaponBehavior>().ammo),
+                        PlayerPrefs.GetInt(Inventory.AmmoKeys[2]+3,Weapons[2].GetComponent<WeaponBehavior>().ammo),
+                        PlayerPrefs.GetInt(Inventory.AmmoKeys[3]+4,Weapons[3].GetComponent<WeaponBehavior>().ammo),
+                        PlayerPrefs.GetInt(Inventory.AmmoKeys[4]+5,Weapons[4].GetComponent<WeaponBehavior>().ammo),
+                        PlayerPrefs.GetInt(Inventory.AmmoKeys[5]+6,Weapons[5].GetComponent<WeaponBehavior>().ammo)};
 
          // Keys follow the Ammo pattern: the key-array entry with the one-based slot number
          // appended, so slot 0 reads its entry plus "1". The weapon's own value is the default
          // when nothing is saved.
-         BulletsPerClip = new int[] {PlayerPrefs.GetInt(Inventory.Part2WeaponKeys[0]+1,Weapons[0].GetComponent<WeaponBehavior>().bulletsPerClip),
-                                      PlayerPrefs.GetInt(Inventory.Part2WeaponKeys[1]+2,Weapons[1].GetComponent<WeaponBehavior>().bulletsPerClip),
-                                      PlayerPrefs.GetInt(Inventory.Part2WeaponKeys[2]+3,Weapons[2].GetComponent<WeaponBehavior>().bulletsPerClip),
-                                      PlayerPrefs.GetInt(Inventory.Part2WeaponKeys[3]+4,Weapons[3].GetComponent<WeaponBehavior>().bulletsPerClip),
-                                      PlayerPrefs.GetInt(Inventory.Part2WeaponKeys[4]+5,Weapons[4].GetComponent<WeaponBehavior>().bulletsPerClip),
-                                      PlayerPrefs.GetInt(Inventory.Part2WeaponKeys[5]+6,Weapons[5].GetComponent<WeaponBehavior>().bulletsPerClip)};
+         BulletsPerClip = new int[] {PlayerPrefs.GetInt(Inventory.BulletsPerClipKeys[0]+1,Weapons[0].GetComponent<WeaponBehavior>().bulletsPerClip),
+                                      PlayerPrefs.GetInt(Inventory.BulletsPerClipKeys[1]+2,Weapons[1].GetComponent<WeaponBehavior>().bulletsPerClip),
+                                      PlayerPrefs.GetInt(Inventory.BulletsPerClipKeys[2]+3,Weapons[2].GetComponent<WeaponBehavior>().bulletsPerClip),
+                                      PlayerPrefs.GetInt(Inventory.BulletsPerClipKeys[3]+4,Weapons[3].GetComponent<WeaponBehavior>().bulletsPerClip),
+                                      PlayerPrefs.GetInt(Inventory.BulletsPerClipKeys[4]+5,Weapons[4].GetComponent<WeaponBehavior>().bulletsPerClip),
+                                      PlayerPrefs.GetInt(Inventory.BulletsPerClipKeys[5]+6,Weapons[5].GetComponent<WeaponBehavior>().bulletsPerClip)};
 
-         Damage = new int[] {PlayerPrefs.GetInt(Inventory.Part3WeaponKeys[0]+1,Weapons[0].GetComponent<WeaponBehavior>().damage),
-                           PlayerPrefs.GetInt(Inventory.Part3WeaponKeys[1]+2,Weapons[1].GetComponent<WeaponBehavior>().damage),
-                           PlayerPrefs.GetInt(Inventory.Part3WeaponKeys[2]+3,Weapons[2].GetComponent<WeaponBehavior>().damage),
-                           PlayerPrefs.GetInt(Inventory.Part3WeaponKeys[3]+4,Weapons[3].GetComponent<WeaponBehavior>().damage),
-                           PlayerPrefs.GetInt(Inventory.Part3WeaponKeys[4]+5,Weapons[4].GetComponent<WeaponBehavior>().damage),
-                           PlayerPrefs.GetInt(Inventory.Part3WeaponKeys[5]+6,Weapons[5].GetComponent<WeaponBehavior>().damage)};
+         Damage = new int[] {PlayerPrefs.GetInt(Inventory.DamageKeys[0]+1,Weapons[0].GetComponent<WeaponBehavior>().damage),
+                           PlayerPrefs.GetInt(Inventory.DamageKeys[1]+2,Weapons[1].GetComponent<WeaponBehavior>().damage),
+                           PlayerPrefs.GetInt(Inventory.DamageKeys[2]+3,Weapons[2].GetComponent<WeaponBehavior>().damage),
+                           PlayerPrefs.GetInt(Inventory.DamageKeys[3]+4,Weapons[3].GetComponent<WeaponBehavior>().damage),
+                           PlayerPrefs.GetInt(Inventory.DamageKeys[4]+5,Weapons[4].GetComponent<WeaponBehavior>().damage),
+                           PlayerPrefs.GetInt(Inventory.DamageKeys[5]+6,Weapons[5].GetComponent<WeaponBehavior>().damage)};
 
-         Range = new float[] {PlayerPrefs.GetFloat(Inventory.Part4WeaponKeys[0]+1,Weapons[0].GetComponent<WeaponBehavior>().range),
-                            PlayerPrefs.GetFloat(Inventory.Part4WeaponKeys[1]+2,Weapons[1].GetComponent<WeaponBehavior>().range),
-                            PlayerPrefs.GetFloat(Inventory.Part4WeaponKeys[2]+3,Weapons[2].GetComponent<WeaponBehavior>().range),
-                            PlayerPrefs.GetFloat(Inventory.Part4WeaponKeys[3]+4,Weapons[3].GetComponent<WeaponBehavior>().range),
-                            PlayerPrefs.GetFloat(Inventory.Part4WeaponKeys[4]+5,Weapons[4].GetComponent<WeaponBehavior>().range),
-                            PlayerPrefs.GetFloat(Inventory.Part4WeaponKeys[5]+6,Weapons[5].GetComponent<WeaponBehavior>().range)};
+         Range = new float[] {PlayerPrefs.GetFloat(Inventory.RangeKeys[0]+1,Weapons[0].GetComponent<WeaponBehavior>().range),
+                            PlayerPrefs.GetFloat(Inventory.RangeKeys[1]+2,Weapons[1].GetComponent<WeaponBehavior>().range),
+                            PlayerPrefs.GetFloat(Inventory.RangeKeys[2]+3,Weapons[2].GetComponent<WeaponBehavior>().range),
+                            PlayerPrefs.GetFloat(Inventory.RangeKeys[3]+4,Weapons[3].GetComponent<WeaponBehavior>().range),
+                            PlayerPrefs.GetFloat(Inventory.RangeKeys[4]+5,Weapons[4].GetComponent<WeaponBehavior>().range),
+                            PlayerPrefs.GetFloat(Inventory.RangeKeys[5]+6,Weapons[5].GetComponent<WeaponBehavior>().range)};
 
-        FireRate = new float[]{PlayerPrefs.GetFloat(Inventory.Part5WeaponKeys[0]+1,Weapons[0].GetComponent<WeaponBehavior>().fireRate),
-                              PlayerPrefs.GetFloat(Inventory.Part5WeaponKeys[1]+2,Weapons[1].GetComponent<WeaponBehavior>().fireRate),
-                              PlayerPrefs.GetFloat(Inventory.Part5WeaponKeys[2]+3,Weapons[2].GetComponent<WeaponBehavior>().fireRate),
-                              PlayerPrefs.GetFloat(Inventory.Part5WeaponKeys[3]+4,Weapons[3].GetComponent<WeaponBehavior>().fireRate),
-                              PlayerPrefs.GetFloat(Inventory.Part5WeaponKeys[4]+5,Weapons[4].GetComponent<WeaponBehavior>().fireRate),
-                              PlayerPrefs.GetFloat(Inventory.Part5WeaponKeys[5]+6,Weapons[5].GetComponent<WeaponBehavior>().fireRate)};
+        FireRate = new float[]{PlayerPrefs.GetFloat(Inventory.FireRateKeys[0]+1,Weapons[0].GetComponent<WeaponBehavior>().fireRate),
+                              PlayerPrefs.GetFloat(Inventory.FireRateKeys[1]+2,Weapons[1].GetComponent<WeaponBehavior>().fireRate),
+                              PlayerPrefs.GetFloat(Inventory.FireRateKeys[2]+3,Weapons[2].GetComponent<WeaponBehavior>().fireRate),
+                              PlayerPrefs.GetFloat(Inventory.FireRateKeys[3]+4,Weapons[3].GetComponent<WeaponBehavior>().fireRate),
+                              PlayerPrefs.GetFloat(Inventory.FireRateKeys[4]+5,Weapons[4].GetComponent<WeaponBehavior>().fireRate),
+                              PlayerPrefs.GetFloat(Inventory.FireRateKeys[5]+6,Weapons[5].GetComponent<WeaponBehavior>().fireRate)};
 
         // Applying the saved values to the bought weapons
         for (var i = 0; i < Weapons.Length - 1; i++)
