@@ -25,7 +25,7 @@ public class GameManager : MonoBehaviour {
 	public static bool HeadShotToggle;
 	public GameObject HeadShotText;
 	public Text TimerText;
-	private int seconds = 60, number = 60;
+	private int seconds = 60, secondsPerMinute = 60;
 	public GameObject RestartButton;
 	public GameObject TutorialHolder;
 	public bool count;
@@ -188,7 +188,7 @@ public class GameManager : MonoBehaviour {
 		if (MissionNo == 5) {
 			// Shows minutes and seconds from a 60-second count, e.g. 60 shows "1:0" and 45 shows
 			// "0:45"; seconds are not zero-padded.
-			TimerText.text = string.Empty + seconds / number + ":" + seconds % number;
+			TimerText.text = string.Empty + seconds / secondsPerMinute + ":" + seconds % secondsPerMinute;
 	
 		}
 
