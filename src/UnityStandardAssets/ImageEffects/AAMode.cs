@@ -3,7 +3,7 @@ namespace UnityStandardAssets.ImageEffects
 	/// <summary>
 	/// Unity stores enum fields by number, so renumbering changes saved settings.
 	/// </summary>
-	public enum AAMode : int
+	public enum AAMode
 	{
 		FXAA2 = 0,
 		FXAA3Console = 1,
